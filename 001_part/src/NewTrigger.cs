@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Any collider entering fires this once, then the trigger removes itself.
+/// </summary>
+public class NewTrigger : MonoBehaviour
+{
+    public GameObject ObjTrigger;
+    public GameObject ObjTrigger2;
+
+    private void OnTriggerEnter( Collider other )
+    {
+        ObjTrigger.SetActive( true );
+        ObjTrigger2.SetActive( true );
+        Destroy( gameObject );
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class EGUI_ParserXML_Skins : MonoBehaviour
+{
+
+}
