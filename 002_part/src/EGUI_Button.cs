@@ -2,6 +2,11 @@ using UnityEngine;
 using System;
 
 /// <summary>
+/// Enum, specifies what a button does when clicked.
+/// </summary>
+public enum ButtonAction {None, Custom, LoadLevel, RestartLevel, ExitGame, SetQuality, IncQuality, DecQuality, SetResolution, OpenURL, CloseEverything, Resume, ShowAnother, ShowPrevious, HideThis, HideThis_ShowAnother, HideThis_ShowPrevious, SoundSwitch}
+
+/// <summary>
 /// EGUI_Button class.
 /// </summary>
 [AddComponentMenu("EGUI/UI_Elements/Button")]

@@ -1,6 +1,12 @@
 using UnityEngine;
 using System.Collections;
 
+/// <summary>
+/// Enums, specify where an element aligns within its parent's sprite or the screen.
+/// </summary>
+public enum HorizontalAlignment {None, Left, Center, Right}
+public enum VerticalAlignment {None, Top, Middle, Bottom}
+
 [AddComponentMenu("EGUI/_BasicElement_")]
 [RequireComponent (typeof (SpriteRenderer))]
 [RequireComponent(typeof(BoxCollider2D))]
@@ -307,6 +313,40 @@ public class EGUI_Element : MonoBehaviour
 	public virtual void OnClick()
 	{
 		// Doing something if button was pressed
+	}
+
+	// Overridden by the elements that have such parts (EGUI_Label, EGUI_PopupList, EGUI_Button)
+	public virtual void Start()
+	{
+	}
+
+	public virtual void FixedUpdate()
+	{
+	}
+
+	public virtual void PerformAction()
+	{
+	}
+
+	public virtual void InitLabel(string newText, Font newFont, float newFontSize)
+	{
+	}
+
+	public virtual void SetText(string newText)
+	{
+	}
+
+	public virtual string GetText()
+	{
+		return null;
+	}
+
+	public virtual void ChooseElement(int id)
+	{
+	}
+
+	public virtual void SetElementsVisibility(bool visible)
+	{
 	}
 
 	public virtual void ResetPosition()

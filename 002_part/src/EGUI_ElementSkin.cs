@@ -2,6 +2,11 @@ using UnityEngine;
 using System;
 
 /// <summary>
+/// Enum, specifies the kind of element a skin is for; Custom keeps the element's own skin.
+/// </summary>
+public enum ElementType {Custom, Button, Image, Label, PopupList, PopupList_Element}
+
+/// <summary>
 /// Class, containing all necessary information on appearance of any element(sprite, color and etc. for each state)
 /// </summary>
 [System.Serializable]

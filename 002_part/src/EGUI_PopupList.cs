@@ -2,6 +2,11 @@ using UnityEngine;
 using System;
 
 /// <summary>
+/// Enum, specifies what a popup list does when an entry is chosen.
+/// </summary>
+public enum PopupListAction {None, Custom, LoadLevel, SetQuality, SetResolution}
+
+/// <summary>
 /// EGUI_PopupList class.
 /// </summary>
 [AddComponentMenu("EGUI/UI_Elements/PopupList")]
