@@ -41,6 +41,66 @@ public class MenuTests : SceneTest
         return frame.Count(line => levels.Any(level => line.StartsWith("GUI.Button \"" + level + "\"")));
     }
 
+    private static readonly Type[] firstKind = { typeof(MenuManagerFirst), typeof(MenuManagerGun), typeof(MenuManagerKnife), typeof(MenuManagerLast) };
+    private static readonly Type[] normalKind = { typeof(MenuManagerNormal), typeof(MenuManagerTough), typeof(MenuManagerEndNormal), typeof(MenuManagerEndTough) };
+
+    [Fact]
+    public void MainMenuOpensLevelsAndControlsAndQuits()
+    {
+        Menu(typeof(MenuManagerFirst));
+        var frame = Host.Frame();
+        Assert.Equal(new[] { "Play", "Controls", "Exit" }, frame.Select(line => line.Split('"')[1]));
+        frame = Click("Controls");
+        Assert.Contains(frame, line => line.StartsWith("GUI.Button \"Return\""));
+        Assert.Contains(frame, line => line.StartsWith("GUI.Box "));
+        frame = Click("Return");
+        Assert.StartsWith("GUI.Button \"Play\"", frame[0]);
+        Assert.Equal(1, LevelButtons(Click("Play")));
+        Click("Return");
+        Click("Exit");
+        Assert.Contains("Application.Quit", Host.Log);
+    }
+
+    [Fact]
+    public void LevelListShowsTheStoredNumberOfLevels()
+    {
+        PlayerPrefs.SetInt("level", 3);
+        Menu(typeof(MenuManagerGun), levelSelect: true);
+        var frame = Host.Frame();
+        Assert.Equal(3, LevelButtons(frame));
+        Assert.DoesNotContain(frame, line => line.Contains("\"Return\""));
+        PlayerPrefs.SetInt("level", 2);
+        Assert.Equal(2, LevelButtons(Host.Frame()));
+    }
+
+    [Fact]
+    public void UnlockedLevelsAreRaisedToTheClassFloorAndStored()
+    {
+        foreach (Type type in firstKind.Concat(normalKind))
+        {
+            Host.Clear();
+            Menu(type, levelSelect: true);
+            int floor = firstKind.Contains(type) ? 1 : 2;
+            Assert.Equal(floor, LevelButtons(Host.Frame()));
+            Assert.Equal(floor, PlayerPrefs.GetInt("level"));
+        }
+    }
+
+    [Fact]
+    public void LastLevelShowsTheFirstSlidesThenLoadsTheClassScene()
+    {
+        var scenes = new[] { "level2", "level7-gun1", "level2-knife1", "level0", "Normal Mode", "Tough Mode", "level0", "level0" };
+        var types = firstKind.Concat(normalKind).ToArray();
+        for (int i = 0; i < types.Length; i++)
+        {
+            Host.Clear();
+            Menu(types[i], lastLevel: true);
+            Assert.StartsWith("GUI.DrawTexture Docks a ", Host.Frame()[0]);
+            Click("Next");
+            Assert.Equal("Application.LoadLevel \"" + scenes[i] + "\"", Click("Next")[1]);
+        }
+    }
+
     [Fact]
     public void ChoosingALevelShowsItsSlidesThenLoadsIt()
     {
