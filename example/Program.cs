@@ -9,6 +9,7 @@ public static class Program
     public static void Main()
     {
         MenuScene();
+        LevelScene();
     }
 
     private static Texture2D Blank(string name)
@@ -16,10 +17,23 @@ public static class Program
         return new Texture2D(4, 4) { name = name };
     }
 
-    private static void Frame(string what)
+    private static void Frame(string what, float seconds = 0.02f)
     {
         Console.WriteLine("-- " + what);
-        Host.Frame();
+        Host.Frame(seconds);
+    }
+
+    private static GameObject Thing(string name, bool active)
+    {
+        var thing = new GameObject(name);
+        thing.SetActive(active);
+        return thing;
+    }
+
+    private static void Show(params GameObject[] things)
+    {
+        foreach (var thing in things)
+            Console.WriteLine(thing.name + (thing.activeSelf ? " is on" : " is off"));
     }
 
     /// <summary>
@@ -46,5 +60,59 @@ public static class Program
             Frame("click " + button);
             Frame("next frame");
         }
+    }
+
+    /// <summary>
+    /// A level: the player walks into a trigger, holds Use at a switch, then collects two lanterns,
+    /// in frames of half a second.
+    /// </summary>
+    private static void LevelScene()
+    {
+        Host.Clear();
+        Console.WriteLine("== level");
+        var player = new GameObject("Player").AddComponent<Collider>();
+        var hall = new GameObject("Hall trigger").AddComponent<NewTrigger>();
+        hall.ObjTrigger = Thing("Hall lights", false);
+        hall.ObjTrigger2 = Thing("Soldier", false);
+        var gate = new GameObject("Gate switch").AddComponent<NewTrigger2>();
+        gate.ObjTrigger = Thing("Open gate", false);
+        gate.ObjTrigger2 = Thing("Gate sound", false);
+        foreach (var place in new[] { new Vector3(0, 0, 3), new Vector3(3, 0, 3) })
+        {
+            var lantern = new GameObject("Lantern") { tag = "Lantern" };
+            lantern.AddComponent<Collider>();
+            lantern.transform.position = place;
+        }
+        var view = new GameObject("Player view");
+        view.SetActive(false);
+        var objective = view.AddComponent<Objective1Script>();
+        objective.ObjTrigger1 = Thing("Exit door", false);
+        objective.ObjTrigger2 = Thing("Exit light", false);
+        objective.ObjTrigger3 = Thing("Exit sign", false);
+        objective.ObjTrigger4 = Thing("Locked door", true);
+        objective.pickupSound = new AudioClip { name = "pickup" };
+        objective.textureIcon = Blank("hand icon");
+        view.SetActive(true);
+
+        Console.WriteLine("-- the player walks into the hall trigger");
+        hall.SendMessage("OnTriggerEnter", player);
+        Show(hall.ObjTrigger, hall.ObjTrigger2);
+        Console.WriteLine("-- the player stands at the gate switch and holds Use");
+        Host.Hold("Use");
+        gate.SendMessage("OnTriggerStay", player);
+        Show(gate.ObjTrigger, gate.ObjTrigger2);
+        Host.Hold("Use", false);
+
+        Frame("the player faces a lantern", 0.5f);
+        foreach (var turn in new[] { 0, 45 })
+        {
+            view.transform.localEulerAngles = new Vector3(0, turn, 0);
+            Host.Hold("Use");
+            Frame("holds Use facing a lantern", 0.5f);
+            Host.Hold("Use", false);
+            for (int i = 0; i < 8; i++)
+                Frame("lets go", 0.5f);
+        }
+        Show(objective.ObjTrigger1, objective.ObjTrigger2, objective.ObjTrigger3, objective.ObjTrigger4);
     }
 }
