@@ -145,7 +145,7 @@ public class EGUI_Animation {
         spriteRenderer = sprite;
         transform = objectTransform;
 
-        guiCamera = ((EGUI_Manager)GameObject.FindObjectOfType(typeof(EGUI_Manager))).camera;
+        guiCamera = ((EGUI_Manager)GameObject.FindObjectOfType(typeof(EGUI_Manager))).guiCamera;
     }
 
     /// <summary>
@@ -217,7 +217,11 @@ public class EGUI_Animation {
             {
                 currentKey++;
                 if (currentKey < animationKeys.Length-1)
+                {
+                    // each key's time runs from the moment it is reached
                     nextKey = currentKey + 1;
+                    startTime = Time.time;
+                }
                 else if (looped)
                 {
                     if (nextKey != 0)
@@ -324,8 +328,9 @@ public class EGUI_Animation {
     public virtual float GetRemainingTime()
     {
         float duration = 0;
-        duration = GetDuration() - (Time.time - startTime);     
-        return duration;
+        for (int i=currentKey;i<animationKeys.Length-1;i++)
+            duration+=animationKeys[i].animationTime;
+        return duration - (Time.time - startTime);
     }
 
     /// <summary>

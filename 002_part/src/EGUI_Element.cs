@@ -169,12 +169,7 @@ public class EGUI_Element : MonoBehaviour
 
 	public virtual void SetDelayedAppearance()
 	{
-		if(!delayedState){
-			delayedState = true;
-			ApplyAppearance(delayedAppearance);
-		}else{
-			delayedState = false;
-		}
+		ApplyAppearance(delayedAppearance);
 	}
 
 	public virtual void OnEnable()
@@ -189,10 +184,12 @@ public class EGUI_Element : MonoBehaviour
 					if(parentElement != null)
 						senderObject = parentElement.senderObject;
 				}
-			// Re-initialize alignment now that the parent bounds are known
+			// Re-initialize alignment now that the parent bounds are known, and the position that
+			// ResetPosition returns to
 			if(alignOnStart){
 				if(horizontalAlignment != HorizontalAlignment.None || verticalAlignment != VerticalAlignment.None){
 					Align();
+					initialPosition = transform.localPosition;
 				}
 			}
 		}else{

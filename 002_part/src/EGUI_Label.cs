@@ -59,6 +59,9 @@ public class EGUI_Label : EGUI_Element {
             label.text = newText;
         }
         
+        // FixedUpdate keeps the label on font and fontSize, so they take the new values too
+        font = newFont;
+        fontSize = newFontSize;
         if (label.font != newFont)
             label.font = font;
         

@@ -43,6 +43,14 @@ public class EGUI_Manager : MonoBehaviour {
 				audioSource = audio;
 			}
 		audioSource.playOnAwake = false;
+
+		// An animations preset (XML text) gives the manager its animations
+		if(animationsPreset){
+			AnimationContainerXML preset = AnimationContainerXML.LoadFromText(animationsPreset.text);
+			animations = new EGUI_Animation[preset.Animations.Count];
+			for(int i = 0; i < animations.Length; i++)
+				animations[i] = preset.AnimationXML_to_EGUIAnimation(preset.Animations[i]);
+		}
 	}
 
 	public virtual void LateUpdate(){
