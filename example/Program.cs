@@ -10,6 +10,7 @@ public static class Program
     {
         MenuScene();
         LevelScene();
+        GuiScene();
     }
 
     private static Texture2D Blank(string name)
@@ -114,5 +115,95 @@ public static class Program
                 Frame("lets go", 0.5f);
         }
         Show(objective.ObjTrigger1, objective.ObjTrigger2, objective.ObjTrigger3, objective.ObjTrigger4);
+    }
+
+    private static StateAppearance State(string spriteName)
+    {
+        return new StateAppearance { sprite = Sprite.Create(Blank(spriteName), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f), 2) };
+    }
+
+    private static EGUI_ElementSkin Skin(ElementType type)
+    {
+        return new EGUI_ElementSkin
+        {
+            type = type,
+            awakeState = State(type + " awake"),
+            hideState = State(type + " hidden"),
+            normalState = State(type + " normal"),
+            pressedState = State(type + " pressed"),
+            hoverState = State(type + " hover"),
+            lockedState = State(type + " locked"),
+        };
+    }
+
+    private static T Element<T>(string name, Component parent, ElementType type) where T : EGUI_Element
+    {
+        var elementObject = new GameObject(name);
+        elementObject.SetActive(false);
+        elementObject.transform.parent = parent.transform;
+        var element = elementObject.AddComponent<T>();
+        elementObject.GetComponent<SpriteRenderer>().sprite = State(name).sprite;
+        element.elementSkin = new EGUI_ElementSkin { type = type };
+        return element;
+    }
+
+    private static void Describe(EGUI_Element element)
+    {
+        var sprite = element.GetComponent<SpriteRenderer>();
+        Console.WriteLine(element.name + " shows " + sprite.sprite.name + ", scale " + element.transform.localScale + ", " + sprite.color);
+    }
+
+    /// <summary>
+    /// A GUI: a manager with a hover animation, a panel with a title label and a button that loads a
+    /// level; the mouse hovers over the button and clicks it.
+    /// </summary>
+    private static void GuiScene()
+    {
+        Host.Clear();
+        Console.WriteLine("== GUI");
+        var managerObject = new GameObject("GUI");
+        managerObject.SetActive(false);
+        var manager = managerObject.AddComponent<EGUI_Manager>();
+        manager.elementSkins = new[] { Skin(ElementType.Image), Skin(ElementType.Label), Skin(ElementType.Button) };
+        manager.elementSkins[2].hoverState.animationType = AnimationType.HoverIn;
+        manager.elementSkins[2].hoverState.sound = new AudioClip { name = "hover" };
+        manager.animations = new[]
+        {
+            new EGUI_Animation
+            {
+                type = AnimationType.HoverIn,
+                animationKeys = new[] { new AnimationKey { animationTime = 0.2f, scale = new Vector2(1.5f, 1.5f) }, new AnimationKey() },
+            },
+        };
+        managerObject.SetActive(true);
+
+        var panel = Element<EGUI_Image>("Panel", manager, ElementType.Image);
+        var title = Element<EGUI_Label>("Title", panel, ElementType.Label);
+        title.label = new GameObject("Title text").AddComponent<TextMesh>();
+        title.label.transform.parent = title.transform;
+        title.currentText = "Main menu";
+        title.font = new Font("Sans");
+        title.fontSize = 32;
+        var play = Element<EGUI_Button>("Play", panel, ElementType.Button);
+        play.onClickAction = ButtonAction.LoadLevel;
+        play.parameter = "level1";
+        foreach (var element in new EGUI_Element[] { title, play, panel })
+            element.gameObject.SetActive(true);
+
+        Frame("GUI starts");
+        Console.WriteLine(title.name + " reads \"" + title.GetText() + "\" in " + title.label.font.name + " " + title.label.fontSize);
+        Describe(play);
+        Console.WriteLine("-- the mouse enters Play");
+        play.SendMessage("OnMouseEnter");
+        Describe(play);
+        Frame("0.1 s later", 0.1f);
+        Describe(play);
+        Frame("0.2 s later", 0.1f);
+        Describe(play);
+        Console.WriteLine("-- the mouse presses Play");
+        play.SendMessage("OnMouseDown");
+        Describe(play);
+        Console.WriteLine("-- the mouse lets go over Play");
+        play.SendMessage("OnMouseUpAsButton");
     }
 }

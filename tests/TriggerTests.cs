@@ -67,16 +67,24 @@ public class TriggerTests : SceneTest
         return targets.Select(t => t.activeSelf).ToArray();
     }
 
-    [Fact]
-    public void EnterTriggersSetTheirObjects()
+    /// <summary>
+    /// Each trigger, sent the message once, sets exactly its objects, and is gone if it destroys itself.
+    /// </summary>
+    private void AssertEachSetsItsObjects((Type type, bool[] states, bool destroys)[] triggers, string message)
     {
-        foreach (var (type, states, destroys) in enterTriggers)
+        foreach (var (type, states, destroys) in triggers)
         {
             var targets = Trigger(type, states);
-            Send(type, "OnTriggerEnter");
+            Send(type, message);
             Assert.Equal(states, States(targets));
             Assert.Equal(destroys, GameObject.FindObjectOfType(type) == null);
         }
+    }
+
+    [Fact]
+    public void EnterTriggersSetTheirObjects()
+    {
+        AssertEachSetsItsObjects(enterTriggers, "OnTriggerEnter");
     }
 
     [Fact]
@@ -97,13 +105,7 @@ public class TriggerTests : SceneTest
     public void UseTriggersSetTheirObjectsWhileUseIsHeld()
     {
         Host.Hold("Use");
-        foreach (var (type, states, destroys) in useTriggers)
-        {
-            var targets = Trigger(type, states);
-            Send(type, "OnTriggerStay");
-            Assert.Equal(states, States(targets));
-            Assert.Equal(destroys, GameObject.FindObjectOfType(type) == null);
-        }
+        AssertEachSetsItsObjects(useTriggers, "OnTriggerStay");
     }
 
     [Fact]
