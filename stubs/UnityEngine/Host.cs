@@ -64,7 +64,7 @@ namespace UnityEngine
             world.time += seconds * world.timeScale;
             world.buttons.Clear();
             foreach (var script in Scripts())
-                if (script.live && !script.started)
+                if (script && script.live && !script.started)
                 {
                     script.started = true;
                     Call(script, "Start", null);
@@ -142,7 +142,7 @@ namespace UnityEngine
         private static void Each(string methodName)
         {
             foreach (var script in Scripts())
-                if (script.live && script.started)
+                if (script && script.live && script.started)
                     Call(script, methodName, null);
         }
 
