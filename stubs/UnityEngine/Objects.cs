@@ -226,7 +226,7 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get { return eulerAngles; }
-            set { eulerAngles = new Vector3((value.x % 360 + 360) % 360, (value.y % 360 + 360) % 360, (value.z % 360 + 360) % 360); }
+            set { eulerAngles = new Vector3(Mathf.Repeat(value.x, 360), Mathf.Repeat(value.y, 360), Mathf.Repeat(value.z, 360)); }
         }
 
         /// <summary>

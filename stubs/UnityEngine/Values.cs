@@ -137,11 +137,19 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// The value wrapped into 0 (included) to length (excluded).
+        /// </summary>
+        public static float Repeat(float t, float length)
+        {
+            return (t % length + length) % length;
+        }
+
+        /// <summary>
         /// Lerp that takes the shorter way round when the angles wrap at 360 degrees.
         /// </summary>
         public static float LerpAngle(float a, float b, float t)
         {
-            float delta = ((b - a) % 360 + 360) % 360;
+            float delta = Repeat(b - a, 360);
             if (delta > 180)
                 delta -= 360;
             return a + delta * Math.Clamp(t, 0f, 1f);
