@@ -498,8 +498,8 @@ public class EguiTests : SceneTest
     }
 
     /// <summary>
-    /// A manager with that hover animation and an image under a panel of 4 x 3 units whose hover
-    /// state plays it, and the time the animation took its first key.
+    /// A manager with that hover animation and an image turned to 40 degrees under a panel of 4 x 3
+    /// units whose hover state plays it, and the time the animation took its first key.
     /// </summary>
     private static EGUI_Image Hovering(EGUI_Animation animation, float delay = 0, float speed = 0)
     {
@@ -511,7 +511,7 @@ public class EguiTests : SceneTest
             hover.animationStartDelay = delay;
             hover.animationSpeedModifier = speed;
         });
-        var image = Element<EGUI_Image>(Element<EGUI_Image>(manager, ElementType.Custom), ElementType.Image);
+        var image = Element<EGUI_Image>(Element<EGUI_Image>(manager, ElementType.Custom), ElementType.Image, i => i.transform.localEulerAngles = new Vector3(0, 0, 40));
         image.SendMessage("OnMouseEnter");
         return image;
     }
@@ -520,15 +520,17 @@ public class EguiTests : SceneTest
     public void AnimationPlaysThroughItsKeysThenReturns()
     {
         var image = Hovering(Animation(AnimationType.HoverIn, false, Key(0.5f, 0.5f), Key(0.5f, 0.25f, 90, 2, 0), Key(0)), 0.5f, 2);
+        var firstKey = "(2.00, 0.00, 0.00) 40 (1.00, 1.00, 1.00) RGBA(1.000, 1.000, 1.000, 1.000)";
+        Assert.Equal(firstKey, Look(image));
         Host.Frame(0.25f);
-        Assert.Equal("(2.00, 0.00, 0.00) 0 (1.00, 1.00, 1.00) RGBA(1.000, 1.000, 1.000, 1.000)", Look(image));
+        Assert.Equal(firstKey, Look(image));
         Host.Frame(0.75f);
-        Assert.Equal("(1.50, 0.00, 0.00) 45 (1.50, 1.50, 1.00) RGBA(1.000, 0.500, 1.000, 1.000)", Look(image));
+        Assert.Equal("(1.50, 0.00, 0.00) 85 (1.50, 1.50, 1.00) RGBA(1.000, 0.500, 1.000, 1.000)", Look(image));
         Host.Frame(0.5f);
         Host.Frame(0.25f);
-        Assert.Equal("(0.75, 0.00, 0.00) 67.5 (1.75, 1.75, 1.00) RGBA(1.000, 0.250, 1.000, 1.000)", Look(image));
+        Assert.Equal("(0.75, 0.00, 0.00) 107.5 (1.75, 1.75, 1.00) RGBA(1.000, 0.250, 1.000, 1.000)", Look(image));
         Host.Frame(1.75f);
-        Assert.Equal("(0.00, 0.00, 0.00) 0 (1.00, 1.00, 1.00) RGBA(1.000, 1.000, 1.000, 1.000)", Look(image));
+        Assert.Equal("(0.00, 0.00, 0.00) 40 (1.00, 1.00, 1.00) RGBA(1.000, 1.000, 1.000, 1.000)", Look(image));
     }
 
     [Fact]

@@ -181,7 +181,7 @@ public class EGUI_Animation {
             initialRotation = transform.localEulerAngles.z;
             animationKeys[animationKeys.Length-1].rotation = 0;
             
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, animationKeys[0].rotation);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, initialRotation + animationKeys[0].rotation);
         }
         if (animateScale)
         {
