@@ -24,7 +24,7 @@ namespace UnityEngine
         internal Vector3 mousePosition;
         internal bool mouseReleased, fullScreen, showCursor = true, lockCursor;
         internal int frame, width = 800, height = 600, quality = 3, loadedLevel;
-        internal float time, timeScale = 1;
+        internal float time, fixedTime, timeScale = 1;
         internal string loadedLevelName = "";
     }
 
@@ -54,8 +54,10 @@ namespace UnityEngine
         public static IReadOnlyList<string> Log => world.log;
 
         /// <summary>
-        /// Runs one frame of the given length: Start where due, FixedUpdate, Update, the coroutines
-        /// and Invokes that are due, LateUpdate and OnGUI. Gives back the lines the frame wrote.
+        /// Runs one frame of the given length: Start where due, FixedUpdate once for each fixed step
+        /// (0.02 s of game time) that has come due, so a short frame may run none and a long one
+        /// several, Update, the coroutines and Invokes that are due, LateUpdate and OnGUI. Gives back
+        /// the lines the frame wrote.
         /// </summary>
         public static List<string> Frame(float seconds = 0.02f)
         {
@@ -69,7 +71,8 @@ namespace UnityEngine
                     script.started = true;
                     Call(script, "Start", null);
                 }
-            Each("FixedUpdate");
+            for (; world.fixedTime + 0.02f <= world.time; world.fixedTime += 0.02f)
+                Each("FixedUpdate");
             Each("Update");
             foreach (var routine in world.routines.ToList())
             {
