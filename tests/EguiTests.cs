@@ -453,12 +453,12 @@ public class EguiTests : SceneTest
         return popup;
     }
 
-    private static void Choose(EGUI_PopupList popup, int entry)
+    private static void Choose(EGUI_PopupList popup, int entry, float seconds = 0.02f)
     {
         Click(popup);
         popup.listElements[entry].SendMessage("OnMouseEnter");
         Host.Mouse(new Vector2(400, 300), true);
-        Host.Frame();
+        Host.Frame(seconds);
     }
 
     private static bool[] Visible(EGUI_PopupList popup)
@@ -481,6 +481,10 @@ public class EguiTests : SceneTest
         Assert.Equal(Vector3.zero, popup.listElements[1].transform.localPosition);
         Assert.False(popup.listElements[1].collider2D.enabled);
         Assert.Equal(4, QualitySettings.GetQualityLevel());
+        // a frame shorter than the fixed step, which runs no FixedUpdate, still takes the click
+        Choose(popup, 0, 0.01f);
+        Assert.Equal(new[] { true, false, false }, Visible(popup));
+        Assert.Equal(0, QualitySettings.GetQualityLevel());
     }
 
     [Fact]

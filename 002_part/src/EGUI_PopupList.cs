@@ -69,8 +69,10 @@ public class EGUI_PopupList : EGUI_Element {
             transform.GetChild(i).gameObject.SetActive(visible);
     }
 
-    public override void FixedUpdate ()
+    // the mouse button's release is seen only in the frame it comes up, so it is read in Update
+    public override void Update ()
     {
+        base.Update();
         if ((elementsShown) && (Input.GetMouseButtonUp(0)))
         {   
             for (int i= 0; i<listElements.Length;i++)
