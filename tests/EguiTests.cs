@@ -272,10 +272,13 @@ public class EguiTests : SceneTest
     [Fact]
     public void LockedElementShowsItsLockedStateAndIgnoresPresses()
     {
-        var button = Element<EGUI_Button>(Manager(), ElementType.Button, b => b.onClickAction = ButtonAction.ExitGame);
+        var manager = Manager(m => m.GetElementSkinByType(ElementType.Button).lockedState.sound = new AudioClip { name = "locked sound" });
+        var button = Element<EGUI_Button>(manager, ElementType.Button, b => b.onClickAction = ButtonAction.ExitGame);
         button.Lock(true);
         Host.Frame();
+        Host.Frame();
         Assert.Equal("Button lockedState", Shown(button));
+        Assert.Single(Host.Log, "AudioSource.Play locked sound");
         button.SendMessage("OnMouseDown");
         button.SendMessage("OnMouseUpAsButton");
         Assert.Equal("Button lockedState", Shown(button));

@@ -34,6 +34,8 @@ public class EGUI_Element : MonoBehaviour
 	private Rect parentBounds = new Rect();
 	private EGUI_Animation currentAnimation = null;
 	private StateAppearance delayedAppearance;
+	// the appearance last asked for, shown or waiting for the current animation to end
+	private StateAppearance currentAppearance;
 	[HideInInspector]
 	public GameObject senderObject = null;
 	private bool dragged = false;
@@ -122,6 +124,7 @@ public class EGUI_Element : MonoBehaviour
 
 	public virtual void ApplyAppearance(StateAppearance newAppearance)
 	{
+		currentAppearance = newAppearance;
 		if(currentAnimation == null || (currentAnimation != null && (currentAnimation.IsFinished() || currentAnimation.looped))){
 			if(newAppearance.sprite)
 				spriteRenderer.sprite = newAppearance.sprite;
@@ -206,7 +209,7 @@ public class EGUI_Element : MonoBehaviour
 		if(currentAnimation != null)
 			currentAnimation.Play();
 		
-		if(locked == true)
+		if(locked == true && currentAppearance != elementSkin.lockedState)
 			ApplyAppearance(elementSkin.lockedState);
 
 	}
