@@ -538,6 +538,11 @@ public class EguiTests : SceneTest
         Assert.Equal("(0.75, 0.00, 0.00) 107.5 (1.75, 1.75, 1.00) RGBA(1.000, 0.250, 1.000, 1.000)", Look(image));
         Host.Frame(1.75f);
         Assert.Equal("(0.00, 0.00, 0.00) 40 (1.00, 1.00, 1.00) RGBA(1.000, 1.000, 1.000, 1.000)", Look(image));
+
+        // with no parent, positions are parts of the screen's size (13.33 x 10 units)
+        var root = Element<EGUI_Image>(image, ElementType.Image, i => i.transform.parent = null);
+        root.SendMessage("OnMouseEnter");
+        Assert.StartsWith("(6.67, 0.00, 0.00) ", Look(root));
     }
 
     [Fact]

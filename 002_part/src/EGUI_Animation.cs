@@ -167,7 +167,7 @@ public class EGUI_Animation {
             initialPosition = transform.localPosition;
             animationKeys[animationKeys.Length-1].position = Vector3.zero;
             
-            if (!transform.parent.renderer)
+            if (transform.parent == null || !transform.parent.renderer)
                 parentSize = guiCamera.ViewportToWorldPoint(new Vector3(1.5f,1.5f, guiCamera.nearClipPlane));
             else
                 parentSize = new Vector2(transform.parent.renderer.bounds.size.x/transform.parent.lossyScale.x, transform.parent.renderer.bounds.size.y/transform.parent.lossyScale.y);

@@ -107,7 +107,7 @@ public class EGUI_Element : MonoBehaviour
 		alignment = GetAlignment();
 		
 		Vector3 pos = new Vector3();
-		if(transform.parent.renderer){
+		if(transform.parent != null && transform.parent.renderer){
 			pos.x = parentBounds.xMin + alignment.x * parentBounds.width;
 			pos.y = parentBounds.yMin + alignment.y * parentBounds.height;
 		}else{
@@ -278,7 +278,7 @@ public class EGUI_Element : MonoBehaviour
 			Vector3 newPosition = ManagerEGUI.guiCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
 			newPosition = new Vector3(newPosition.x - colliderOffset.x, newPosition.y - colliderOffset.y, transform.position.z);;
 
-			if(transform.parent.renderer){
+			if(transform.parent != null && transform.parent.renderer){
 				newPosition.x = newPosition.x / transform.parent.lossyScale.x - transform.parent.position.x / transform.parent.lossyScale.x; 
 				newPosition.y = newPosition.y / transform.parent.lossyScale.y - transform.parent.position.y / transform.parent.lossyScale.y;
 				newPosition.z = transform.localPosition.z;
