@@ -202,7 +202,7 @@ public class EGUI_Animation {
             }        
         }
         currentKey = 0;
-        nextKey = currentKey+1;
+        nextKey = (currentKey+1) % animationKeys.Length;
         startTime = Time.time+animationDelay;
     }
 
@@ -229,7 +229,7 @@ public class EGUI_Animation {
                     else
                     {
                         currentKey = 0;
-                        nextKey = currentKey+1;
+                        nextKey = (currentKey+1) % animationKeys.Length;
                     }
                     startTime = Time.time;
                 }
