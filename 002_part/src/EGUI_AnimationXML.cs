@@ -75,10 +75,8 @@ public class AnimationContainerXML
     public static AnimationContainerXML Load(string path)
     {
         XmlSerializer serializer = new XmlSerializer(typeof(AnimationContainerXML));
-        Stream stream = new FileStream(path, FileMode.Open);
-        AnimationContainerXML container = serializer.Deserialize(stream) as AnimationContainerXML;
-        stream.Close();
-        return container;
+        using (Stream stream = new FileStream(path, FileMode.Open))
+            return serializer.Deserialize(stream) as AnimationContainerXML;
     }
     public static AnimationContainerXML LoadFromText( string text ) {
         var serializer = new XmlSerializer( typeof( AnimationContainerXML ) );
