@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -35,14 +34,14 @@ public class Objective1Script : MonoBehaviour
     private void Update()
     {
         RaycastHit raycastHit;
-        if ( Physics.Raycast( base.transform.position, base.transform.forward, out raycastHit, 5f ) )
+        if ( Physics.Raycast( transform.position, transform.forward, out raycastHit, 5f ) )
         {
             if ( raycastHit.transform.tag == "Lantern" )
             {
                 looking = true;
                 if ( CFInput.GetButton( "Use" ) )
                 {
-                    AudioSource.PlayClipAtPoint( pickupSound, base.transform.position );
+                    AudioSource.PlayClipAtPoint( pickupSound, transform.position );
                     keyCollected = true;
                     Destroy( raycastHit.transform.gameObject );
                     // once is cleared as soon as OnGUI starts GUIcountdown, so it only blocks a
@@ -69,16 +68,13 @@ public class Objective1Script : MonoBehaviour
     {
         if ( looking )
         {
-            GUI.DrawTexture( new Rect( (float) ( Screen.width / 2 ), (float) ( Screen.height / 2 ), (float) ( Screen.width / 20 ),
-                (float) ( Screen.width / 20 ) ), textureIcon );
+            GUI.DrawTexture( new Rect( Screen.width / 2, Screen.height / 2, Screen.width / 20,
+                Screen.width / 20 ), textureIcon );
         }
         if ( keyCollected )
         {
-            GUI.Label( new Rect( (float) ( Screen.width / 100 ), (float) ( Screen.height / 10 ), (float) Screen.width,
-                (float) Screen.height ), string.Concat( new string[]
-                {
-                    "Collected ", Convert.ToString( collectedKeys ), "/", Convert.ToString( maxKeys ), " Lanterns"
-                } ), fontToUse );
+            GUI.Label( new Rect( Screen.width / 100, Screen.height / 10, Screen.width,
+                Screen.height ), "Collected " + collectedKeys + "/" + maxKeys + " Lanterns", fontToUse );
             // A new countdown starts on every GUI pass while keyCollected holds. The earliest one
             // hides the count about 2 s after pickup.
             StartCoroutine( GUIcountdown() );
@@ -87,8 +83,8 @@ public class Objective1Script : MonoBehaviour
         // waitForObj runs set the same states.
         if ( collectedKeys == maxKeys && !keyCollected && !once2 )
         {
-            GUI.Label( new Rect( (float) ( Screen.width / 100 ), (float) ( Screen.height / -10 ), (float) Screen.width,
-                (float) Screen.height ), "All Lanterns Found. Go to the Exit.", fontToUse );
+            GUI.Label( new Rect( Screen.width / 100, Screen.height / -10, Screen.width,
+                Screen.height ), "All Lanterns Found. Go to the Exit.", fontToUse );
             StartCoroutine( waitForObj() );
             StartCoroutine( GUIcountdown2() );
         }
@@ -99,7 +95,6 @@ public class Objective1Script : MonoBehaviour
         once = false;
         yield return new WaitForSeconds( 2f );
         keyCollected = false;
-        yield break;
     }
 
     private IEnumerator waitForObj()
@@ -109,13 +104,11 @@ public class Objective1Script : MonoBehaviour
         ObjTrigger2.SetActive( true );
         ObjTrigger3.SetActive( true );
         ObjTrigger4.SetActive( false );
-        yield break;
     }
 
     private IEnumerator GUIcountdown2()
     {
         yield return new WaitForSeconds( 2f );
         once2 = true;
-        yield break;
     }
 }
