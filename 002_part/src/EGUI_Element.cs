@@ -276,7 +276,7 @@ public class EGUI_Element : MonoBehaviour
 		if(!locked && Input.mousePosition != (Vector3)oldCursorPosition && draggable){
 			dragged = true;
 			Vector3 newPosition = ManagerEGUI.guiCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
-			newPosition = new Vector3(newPosition.x - colliderOffset.x, newPosition.y - colliderOffset.y, transform.position.z);;
+			newPosition = new Vector3(newPosition.x - colliderOffset.x, newPosition.y - colliderOffset.y, transform.position.z);
 
 			if(transform.parent != null && transform.parent.renderer){
 				newPosition.x = newPosition.x / transform.parent.lossyScale.x - transform.parent.position.x / transform.parent.lossyScale.x; 
